@@ -84,7 +84,7 @@ namespace Example
 			tresure.coinImage = Add<Image>(tresure.gameObject, "CoinImage");
 
 			var party = Add<PartyFormation>(root, "PartyFormation");
-			foreach (var popup in new Component[] { restart.transform, reward, enemy, tresure, party })
+			foreach (var popup in new Component[] { restart.transform, reward, reward.rewardItem.transform, enemy, tresure, party })
 			{
 				popup.gameObject.SetActive(false);
 			}

@@ -73,6 +73,7 @@ namespace Saga
             if (call != null)
             {
                 button.onClick.RemoveListener(call);
+                call = null;
             }
 
             if (_isTresure)

@@ -93,6 +93,7 @@ namespace Saga
             var body = Json.Serialize(new Dictionary<string, object> { { "id", _msg.Id }, { "query", _msg.Query } });
             _msg.State = -1;
             _msg.MessageData = new Dictionary<string, object>();
+            string error = null;
             for (int i = 0; i < _msg.TryCount && _msg.State == -1; i++)
             {
                 try
@@ -106,8 +107,12 @@ namespace Saga
                 }
                 catch (Exception e)
                 {
-                    Debug.Log("packet " + _msg.Id + " try " + (i + 1) + " failed: " + e.GetBaseException().Message);
+                    error = e.GetBaseException().Message;
                 }
+            }
+            if (_msg.State == -1)
+            {
+                Debug.Log("packet " + _msg.Id + " got no reply: " + error);
             }
             replies.Enqueue(_msg);
         }
