@@ -18,7 +18,7 @@ namespace Saga.Tests
         {
             using var game = new Game().OnMap();
             Assert.Equal("Crusade", Scene);
-            Assert.Equal(20, Find("UIRoot/ScrollView/Contents").transform.childCount);
+            Assert.Equal(20, Find("UIRoot/ScrollView/Contents").transform.Cast<Transform>().Count());
             Assert.Equal(Color.white, Get<Image>(Map + "enemy_1").color);
             Assert.Equal("tapped " + Map + "enemy_1", Host.Tap(Map + "enemy_1"));
             Assert.Equal(Color.gray, Get<Image>(Map + "enemy_2").color);
@@ -52,7 +52,7 @@ namespace Saga.Tests
             Assert.NotNull(Find("UIRoot/EnemyPopup/PlayerIcon/Avatar"));
             Assert.NotNull(Find("UIRoot/EnemyPopup/Enemies/Character2/CRUSADE_ICON"));
             Assert.Null(Find("UIRoot/EnemyPopup/Enemies/Character2/DEFEAT"));
-            Assert.Equal(2, Find("UIRoot/EnemyPopup/Enemies").transform.childCount);
+            Assert.Equal(2, Find("UIRoot/EnemyPopup/Enemies").transform.Cast<Transform>().Count());
             Assert.True(Get<Button>("UIRoot/EnemyPopup/BattleButton").interactable);
 
             game.WinBattle(1);

@@ -39,7 +39,6 @@ namespace Saga
         private const int PARTY_MAX = 5;
         private const int CRUSADE_PARTY_ID = 4;
 
-        private int partyId;
         private IPartyTypeProcess process;
         private Transform list;
         private Transform members;
@@ -47,11 +46,9 @@ namespace Saga
 
         public int PartyId
         {
-            get { return partyId; }
             set
             {
-                partyId = value;
-                process = partyId == CRUSADE_PARTY_ID ? new CrusadeParty() : null;
+                process = value == CRUSADE_PARTY_ID ? new CrusadeParty() : null;
                 ShowList();
             }
         }
