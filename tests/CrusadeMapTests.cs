@@ -31,6 +31,20 @@ namespace Saga.Tests
         }
 
         [Fact]
+        public void TheMapWaitsForAUIRootThatComesLater()
+        {
+            using var game = new Game();
+            Until(() => Scene == "Crusade");
+            var root = Find("UIRoot");
+            root.SetActive(false);
+            Until(() => Find("CrusadeMain/Background").GetComponent<Image>().sprite != null);
+            Host.Frames(5);
+            root.SetActive(true);
+            game.OnMap();
+            Assert.Equal(Color.white, Get<Image>(Map + "enemy_1").color);
+        }
+
+        [Fact]
         public void WithoutAServerTheLoginEndsInAMessageBox()
         {
             using var game = new Game(withServer: false);

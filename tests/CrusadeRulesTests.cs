@@ -83,6 +83,7 @@ namespace Saga.Tests
             Assert.Equal(Color.gray, enemy.GetComponent<Image>().color);
             enemy.UpdateParam(false, false, Battle(CrusadeModel.Status.ENABLE, 0));
             Click(enemy);
+            Assert.Equal(Color.white, enemy.GetComponent<Image>().color);
             enemy.UpdateParam(false, false, Battle(CrusadeModel.Status.DISABLE, 10));
             Click(enemy);
             Assert.Equal(Color.black, enemy.GetComponent<Image>().color);

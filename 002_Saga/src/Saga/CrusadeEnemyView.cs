@@ -46,6 +46,10 @@ namespace Saga
                 return;
             }
             //プレイヤー
+            foreach (Transform child in playerIconEmitter.transform)
+            {
+                Destroy(child.gameObject);
+            }
             var icon = AvatarHelper.CreateIcon(_battleParam.player, null, null);
             icon.transform.SetParent(playerIconEmitter.transform, false);
             icon.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);

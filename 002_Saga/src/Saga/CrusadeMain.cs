@@ -109,7 +109,11 @@ namespace Saga
             // until the view component is found.
             while (view == null)
             {
-                view = GameObject.Find("UIRoot").GetComponent<CrusadeUIView>();
+                GameObject uiRoot = GameObject.Find("UIRoot");
+                if (uiRoot != null)
+                {
+                    view = uiRoot.GetComponent<CrusadeUIView>();
+                }
                 yield return null;
             }
             view.SetModel(model);

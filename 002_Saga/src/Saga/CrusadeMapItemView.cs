@@ -68,8 +68,9 @@ namespace Saga
 
             Button button = GetComponent<Button>();
 
-            // Items are updated repeatedly, so the previous handler is removed first to keep only
-            // one click action.
+            // Items are updated repeatedly, so the previous colour and handler are reset first,
+            // keeping only one click action.
+            image.color = Color.white;
             if (call != null)
             {
                 button.onClick.RemoveListener(call);

@@ -208,6 +208,7 @@ namespace Saga
         public void OnPopupClose(GameObject _obj)
         {
             closeButton.gameObject.SetActive(false);
+            closeButton.onClick.RemoveAllListeners();
             _obj.SetActive(false);
         }
     }
