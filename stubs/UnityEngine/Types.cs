@@ -81,13 +81,13 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor,
-		LinuxPlayer,
+		IPhonePlayer,
 	}
 
+	/// <summary>The player is the iOS one, whose binary holds the "__Internal" functions (here the device stand-in).</summary>
 	public static class Application
 	{
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.IPhonePlayer; } }
 	}
 
 	public static class Time

@@ -22,35 +22,32 @@ namespace Saga {
         private static extern bool _SchemeAvailable(string _scheme);
 
         public static string CurrentLanguage() {
-            // Only the macOS editor is excluded, so any other editor or a build without these
-            // native symbols still calls into "__Internal".
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            // Only the iOS player links these native symbols; editors and other builds get an
+            // empty value.
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             	return _CurrentLanguage();
         	return string.Empty;
         }
 
         public static string CurrentTimeZoneName() {
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             	return _CurrentTimeZoneName();
         	return string.Empty;
         }
 
         public static string CurrentLocale() {
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             	return _CurrentLocale();
             return string.Empty;
         }
 
-        /// <summary>
-        /// Unlike the other wrappers, this has no editor check, so the native call is made on every
-        /// platform, including the macOS editor.
-        /// </summary>
         public static void SetClipBoard(string _string) {
-            _SetClipBoard(_string);
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            	_SetClipBoard(_string);
         }
 
         public static bool SchemeAvailable(string _scheme) {
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
             	return _SchemeAvailable(_scheme);
             return false;
         }
