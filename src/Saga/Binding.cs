@@ -16,7 +16,7 @@ namespace Saga {
         private static extern string _CurrentLocale();
 
         [DllImport("__Internal")]
-        private static extern void _SetClipBoard(string _string);
+        private static extern void _SetClipBoard(string _text);
 
         [DllImport("__Internal")]
         private static extern bool _SchemeAvailable(string _scheme);
@@ -41,9 +41,9 @@ namespace Saga {
             return string.Empty;
         }
 
-        public static void SetClipBoard(string _string) {
+        public static void SetClipBoard(string _text) {
             if (Application.platform == RuntimePlatform.IPhonePlayer)
-            	_SetClipBoard(_string);
+            	_SetClipBoard(_text);
         }
 
         public static bool SchemeAvailable(string _scheme) {

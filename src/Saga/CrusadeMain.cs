@@ -18,7 +18,7 @@ namespace Saga
         [SerializeField]
         private Image background;
 
-        bool isLoading = false;//ローディング中
+        bool isLoaded = false;//ロード完了
 
         /// <summary>Tutorial alias.</summary>
         public override string GetTutorialName()
@@ -35,7 +35,7 @@ namespace Saga
         }
 
         /// <summary>
-        /// Waits for both text tables, then for the first 1101 reply (which sets isLoading true),
+        /// Waits for both text tables, then for the first 1101 reply (which sets isLoaded true),
         /// then for the background and the master asset, before building the view.
         /// </summary>
         IEnumerator Initialize()
@@ -51,9 +51,8 @@ namespace Saga
 
             //遠征情報取得
             GetCrusadeProgressAll();
-            // isLoading is reused as a "reply arrived" flag: ReceivedCrusadeProgressAll sets it
-            // true.
-            while (!isLoading)
+            // ReceivedCrusadeProgressAll sets isLoaded true once the reply has arrived.
+            while (!isLoaded)
             {
                 yield return null;
             }
@@ -72,16 +71,16 @@ namespace Saga
             });
             // Reset to false so the next wait only ends once the master asset callback sets it
             // true again.
-            isLoading = false;
+            isLoaded = false;
 
             //遠征マスター
             CrusadeScriptableObject masters = null;
             Singleton<ResourceManager>.Instance.GetAssetBundle("Additional/Masters/Crusade/crusade_00000", AssetType.COMMON, true, (_res) =>
             {
                 masters = new CrusadeScriptableObject(_res as CrusadeScriptableObject);
-                isLoading = true;
+                isLoaded = true;
             });
-            while (!isLoading)
+            while (!isLoaded)
             {
                 yield return null;
             }
@@ -171,17 +170,17 @@ namespace Saga
                 Character chara = charaDic.Value;
                 var ID = chara.characterId.ToString();
                 int damage = 0;
-                int skillPoitn = 0;
+                int skillPoint = 0;
 
                 if (keys.Contains(ID))
                 {
 
                     damage = node[ID]["damage"].AsInt;
-                    skillPoitn = node[ID]["skill_point"].AsInt;
+                    skillPoint = node[ID]["skill_point"].AsInt;
                 }
                 chara.UpdateByServerParameters(new Dictionary<string, object>() { 
                    {"damage", damage},
-                   {"skill_point", skillPoitn},
+                   {"skill_point", skillPoint},
                 });
 
 
@@ -190,13 +189,13 @@ namespace Saga
             if (view != null)
                 view.UpdateStatus(this);
 
-            // On the first reply isLoading is still false, so the loading overlay is only hidden
+            // On the first reply isLoaded is still false, so the loading overlay is only hidden
             // for later fetches such as after a reset.
-            if (isLoading)
+            if (isLoaded)
             {
                 LoadingManager.Instance.HideLoading();
             }
-            isLoading = true;
+            isLoaded = true;
             return PacketResult.SUCCESS;
         }
 

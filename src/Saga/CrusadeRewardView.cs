@@ -51,7 +51,7 @@ namespace Saga
                 // as an item id.
                 if (key == 1 || key == medalData.medalId)
                 {
-                    GameObject obj = (GameObject)Instantiate(Resources.Load(Token.GetResoucePath(key)));
+                    GameObject obj = (GameObject)Instantiate(Resources.Load(Token.GetResourcePath(key)));
 
                     text.text = "  x " + num.ToString(); ;
 

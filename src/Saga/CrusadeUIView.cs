@@ -95,10 +95,10 @@ namespace Saga
             }
 
             //ある程度完成したら編成を更新
-            PartyFormation f = partyFormation.GetComponent<PartyFormation>();
-            if (f != null)
+            PartyFormation formation = partyFormation.GetComponent<PartyFormation>();
+            if (formation != null)
             {
-                f.IconUpdate();
+                formation.IconUpdate();
             }
         }
 

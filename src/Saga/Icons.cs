@@ -139,7 +139,7 @@ namespace Saga
     public static class Token
     {
         /// <summary>The prefab of a token's art, by token id (1 is mana).</summary>
-        public static string GetResoucePath(int _tokenId)
+        public static string GetResourcePath(int _tokenId)
         {
             return "Tokens/Token" + _tokenId;
         }
