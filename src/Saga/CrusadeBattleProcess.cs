@@ -62,7 +62,7 @@ namespace Saga {
 				SceneManager.Instance.LoadScene(SceneManager.SceneId.HOME, null);
 			}
 			
-			return Saga.PacketResult.SUCCESS;
+			return PacketResult.SUCCESS;
 		}
 
 		public override IEnumerator WaitForLoadSkillData()
@@ -72,14 +72,13 @@ namespace Saga {
 
 		public override Dictionary<string, object> GetBattleData()
 		{
-			Dictionary <string, object> returnDic = new Dictionary<string, object>{
+			return new Dictionary<string, object>{
 				{ "battleData", battleData},
 					{ "questId", 1 },
 					{ "party", partyList },
 					{ "battleId", battleId },
 					{ "isAutoEnable", true }
 			};
-			return returnDic;
 		}
 
 		public override void BattleEnd(Dictionary<string, object> _params = null)
@@ -120,7 +119,7 @@ namespace Saga {
 				SceneManager.Instance.LoadScene(SceneManager.SceneId.HOME, null);
 			}
 			
-			return Saga.PacketResult.SUCCESS;
+			return PacketResult.SUCCESS;
 		}
 
 		public override void WaveEnd(Dictionary<string, object> _params = null)

@@ -23,7 +23,7 @@ namespace Saga
         /// </summary>
         public static CrusadeMapItemView Create(bool _isTresure, CrusadeModel.CrusadeBattle _battleParam)
         {
-            var resource = (GameObject)Instantiate(Resources.Load<GameObject>(GetItemPath(_isTresure, _battleParam)));
+            var resource = Instantiate(Resources.Load<GameObject>(GetItemPath(_isTresure, _battleParam)));
             return resource.GetComponent<CrusadeMapItemView>();
         }
 

@@ -26,17 +26,16 @@ namespace Saga
             }
             contents.transform.DetachChildren();
 
-            foreach (KeyValuePair<int, int> keys in _dic)
+            foreach (KeyValuePair<int, int> pair in _dic)
             {
-                int key = (int)keys.Key;
-                int num = (int)keys.Value;
+                int key = pair.Key;
+                int num = pair.Value;
                 // Rewards with an amount of 0 are not shown.
-                if (num == (int)0)
+                if (num == 0)
                 {
                     continue;
                 }
                 var item = Instantiate(rewardItem).transform as RectTransform;
-                var root = item.transform as RectTransform;
                 item.SetParent(contents.transform, false);
                 item.gameObject.SetActive(true);
 
@@ -51,11 +50,9 @@ namespace Saga
                 // as an item id.
                 if (key == 1 || key == medalData.medalId)
                 {
-                    GameObject obj = (GameObject)Instantiate(Resources.Load(Token.GetResourcePath(key)));
+                    targetObj = (GameObject)Instantiate(Resources.Load(Token.GetResourcePath(key)));
 
-                    text.text = "  x " + num.ToString(); ;
-
-                    targetObj = obj;
+                    text.text = "  x " + num.ToString();
                 }
                 else
                 {
@@ -65,12 +62,12 @@ namespace Saga
                     icon.ChangeScale(new Vector3(0.7f, 0.7f, 0.7f));
                     targetObj = icon.gameObject;
 
-                    text.text = I18n.Instance.t("name_" + key, "item") + "  x " + num.ToString(); ;
+                    text.text = I18n.Instance.t("name_" + key, "item") + "  x " + num.ToString();
 
 
                 }
 
-                targetObj.transform.SetParent(root, false);
+                targetObj.transform.SetParent(item, false);
                 // Each icon sits at a fixed offset inside its reward row.
                 targetObj.transform.localPosition = new Vector3(116, -51, 0);
             }

@@ -74,9 +74,8 @@ namespace Saga
         //遠征マスターのファイルパスを入手する
         public static string GetFilePath(int _id)
         {
-            var formatString = "Additional/Masters/Crusade/crusade_%d%";
             // Ids are zero-padded to five digits, e.g. 12 gives crusade_00012.
-            return formatString.Replace("%d%", string.Format("{0:00000}", _id));
+            return "Additional/Masters/Crusade/crusade_%d%".Replace("%d%", string.Format("{0:00000}", _id));
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Saga
 
             //宝箱情報
             tresureInfo = transform.Find("TresureInfo").gameObject.GetComponent<CrusadeTresureInfo>();
-            scrollView = transform.Find("ScrollView/Contents").gameObject.transform as RectTransform;
+            scrollView = transform.Find("ScrollView/Contents") as RectTransform;
         }
 
         public void Dispose()
@@ -78,7 +78,7 @@ namespace Saga
                     CrusadeMapItemView mapItem;
                     if (!crusadeMapItemViews.ContainsKey(i * 10 + j))
                     {
-                        mapItem = CrusadeMapItemView.Create(!(j == 0), crusadeBattle);
+                        mapItem = CrusadeMapItemView.Create(j != 0, crusadeBattle);
                         mapItem.transform.SetParent(targetParent.transform, false);
                         // The listener is added only when an item is first created, so later calls
                         // with another listener do not reach existing items.
@@ -89,7 +89,7 @@ namespace Saga
                     {
                         mapItem = crusadeMapItemViews[i * 10 + j];
                     }
-                    bool isTresure = !(j == 0);
+                    bool isTresure = j != 0;
                     mapItem.UpdateParam(isTresure, model.isRewarded, crusadeBattle);
                 }
             }

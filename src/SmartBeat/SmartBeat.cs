@@ -21,8 +21,7 @@ namespace SmartBeat
 
 		private bool enabled ()
 		{
-			bool enabled = true;
-			return enabled;
+			return true;
 		}
 		
 		private void OnApplicationPause(bool pauseStatus)
