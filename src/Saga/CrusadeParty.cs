@@ -15,7 +15,7 @@ namespace Saga {
 			}
 			Dictionary < string, object > data = SceneManager.Instance.LoadSceneData( SceneManager.SceneId.QUEST_BATTLE ) as Dictionary < string, object >;
 
-			data["battleId"] = 4;
+			data["battleId"] = QuestBattleMain.CRUSADE_BATTLE_ID;
 			data["characterIds"] = characters;
 
 			SceneManager.Instance.LoadScene(SceneManager.SceneId.QUEST_BATTLE, data);

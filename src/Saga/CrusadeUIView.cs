@@ -154,7 +154,7 @@ namespace Saga
             if (formation != null)
             {
                 // The crusade always uses party slot 4.
-                formation.PartyId = 4;
+                formation.PartyId = PartyFormation.CRUSADE_PARTY_ID;
                 partyFormation.SetActive(true);
             }
         }

@@ -37,7 +37,7 @@ namespace Saga
     public class PartyFormation : MonoBehaviour
     {
         private const int PARTY_MAX = 5;
-        private const int CRUSADE_PARTY_ID = 4;
+        public const int CRUSADE_PARTY_ID = 4;
 
         private IPartyTypeProcess process;
         private Transform list;

@@ -9,7 +9,7 @@ namespace Saga
     /// </summary>
     public class QuestBattleMain : SceneMainBase
     {
-        private const int CRUSADE_BATTLE_ID = 4;
+        public const int CRUSADE_BATTLE_ID = 4;
         private BattleProcess process;
 
         public override string GetTutorialName()
