@@ -111,8 +111,6 @@ namespace Saga
             NONE = 0,
         }
 
-        public Item item;
-
         public void ChangeScale(Vector3 _scale)
         {
             transform.localScale = _scale;
@@ -125,7 +123,6 @@ namespace Saga
         public static ItemIcon CreateIcon(Item _item, ItemIcon.DefineParts _parts, bool _showAmount)
         {
             var icon = new GameObject("Item" + _item.itemId, typeof(Image), typeof(ItemIcon)).GetComponent<ItemIcon>();
-            icon.item = _item;
             if (_showAmount)
             {
                 var amount = new GameObject("Amount", typeof(Text));
